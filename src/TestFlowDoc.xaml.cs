@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;namespace SkeletalAge.Help
+{
+    /// <summary>
+    /// TestFlowDoc.xaml 的交互逻辑
+    /// </summary>
+    public partial class TestFlowDoc : Window
+    {
+        /// <summary>
+        /// Only loads the XAML; the named paragraphs and rectangle are left empty here.
+        /// </summary>
+        public TestFlowDoc()
+        {
+            InitializeComponent();
+        }
+    }
+}

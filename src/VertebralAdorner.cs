@@ -1,0 +1,137 @@
+using System.Windows.Documents;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;namespace SkeletalAge
+{
+    /// <summary>
+    /// Draws one vertebra's low line, height segments, midline and AP segment, plus a name label at
+    /// the low line's end.
+    /// </summary>
+    public class VertebralAdorner : Adorner
+    {
+        public Vertebra V;
+        private bool _isTurnedOn = false;
+        public bool IsTurnedOn
+        {
+            get
+            {
+                return _isTurnedOn;
+            }
+            // The pen chosen here outlines only the label box. OnRender replaces renderPen before
+            // drawing the lines.
+            set
+            {
+                _isTurnedOn = value;
+                if (_isTurnedOn)
+                {
+                    this.renderPen = new System.Windows.Media.Pen(
+                        new SolidColorBrush(System.Windows.Media.Colors.Green), 1);
+                }
+                else
+                { this.renderPen = new System.Windows.Media.Pen(
+                    new SolidColorBrush(System.Windows.Media.Colors.HotPink), 1); }
+            }
+        }
+        public string Text;
+        public System.Windows.Media.Pen renderPen;	// The pen used to draw this adorner.
+        public Point Origin;
+        #region Constructor
+        public VertebralAdorner(UIElement adornedElement, Vertebra v)
+            : base(adornedElement)
+        {
+            this.V = v;
+        }
+        #endregion
+
+        #region Render
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            // The tooltip is refreshed only on render, so a changed Text shows after the next
+            // redraw.
+            this.ToolTip = this.Text;
+            #region DrawAdornerOnOriginPoint
+            SolidColorBrush brushCircle;
+
+            brushCircle = new SolidColorBrush(Colors.Pink);
+            SolidColorBrush brushText = new SolidColorBrush(Colors.Blue);
+            brushCircle.Opacity = 0.8;
+
+            //【绘制名称文字】
+            Point lowLineEnd =
+                V.LowLineDraw.End;
+
+            // The box has its corner at the low line's end. The label is offset 6 px right and
+            // down from that point.
+            Point textPoint = new Point(lowLineEnd.X + 6, lowLineEnd.Y + 6);
+
+
+
+            drawingContext.DrawRectangle(brushCircle, this.renderPen, 
+                new Rect(lowLineEnd.X, lowLineEnd.Y, 10, 10));
+            FormattedText ft = new FormattedText(
+                V.Name, new System.Globalization.CultureInfo("en-us"),
+                FlowDirection.LeftToRight,
+                new Typeface("Cambria"),
+                13,
+                brushText);
+            drawingContext.DrawText(ft, textPoint);
+
+
+            #endregion
+            #region Horizontal
+            // This ArrowLine is never shown; it only supplies ArrowGeometry for the two-headed low
+            // line.
+            ArrowLine ocartHorizontalImpactLine = new ArrowLine();
+            ocartHorizontalImpactLine.Stroke = System.Windows.Media.Brushes.Red;
+            ocartHorizontalImpactLine.StrokeThickness = 0.6;
+
+            ocartHorizontalImpactLine.X1 = V.LowLineDraw.Start.X;
+            ocartHorizontalImpactLine.Y1 = V.LowLineDraw.Start.Y;
+            ocartHorizontalImpactLine.X2 = V.LowLineDraw.End.X;
+            ocartHorizontalImpactLine.Y2 = V.LowLineDraw.End.Y;
+            ocartHorizontalImpactLine.ArrowEnds = ArrowEnds.Both;
+
+            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawGeometry(brushCircle, this.renderPen, 
+                ocartHorizontalImpactLine.ArrowGeometry);
+            #endregion
+
+            #region Vertical short lines: AS to ISOLL
+            // Segment measured as AH.
+            Point os = new Point(V.AS.X, V.AS.Y);
+            Point oe = new Point(V.ASShadowOnLL.X, V.ASShadowOnLL.Y);
+
+            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(renderPen, os, oe);
+
+            #endregion
+
+            #region ISOLL to PS
+            // Segment measured as PH.
+            os = new Point(V.PS.X, V.PS.Y);
+            oe = new Point(V.PSShadowOnLL.X,
+                V.PSShadowOnLL.Y);
+
+            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(renderPen, os, oe);
+            #endregion
+
+            #region Draw H' Line: Vertebra Midline
+            
+            // Drawn without extension, from the point on PS's perpendicular to AM.
+            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Blue), 0.6);
+
+            drawingContext.DrawLine(renderPen, V.MidLineInternal.Start, 
+                V.MidLineInternal.End);
+            #endregion
+
+            #region Draw AP distance
+            // Reads the stored PM and AM, the same pair that AP measures.
+            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(renderPen, new Point(V.PM.X, V.PM.Y),
+                new Point(V.AM.X, V.AM.Y));
+            #endregion
+
+        }
+        #endregion
+    }}
