@@ -144,7 +144,8 @@ namespace SkeletalAge
 
         private void HelpCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.example-vendor.example/home/skeletal-age");
+            wHelp w = new wHelp();
+            w.ShowDialog();
         }
 
         private void ResetTransformations()
