@@ -331,6 +331,7 @@ namespace SkeletalAge
                 wR.FilePath = RecordFilePath;
             wR.Ceph = Ceph;
             wR.ShowDialog();
+            RecordFilePath = wR.FilePath;
         }
 
         private void RemoveExtendedBindings()
@@ -563,6 +564,8 @@ namespace SkeletalAge
 
             if (this.TracingLayer != null)
             {
+                TracingLayer.MouseMove -= new System.Windows.Input.MouseEventHandler(TracingLayer_MouseMove);
+                TracingLayer.MouseDown -= new MouseButtonEventHandler(TracingLayer_MouseDown);
                 try
                 {
                     Adorner[] Adorners = TracingLayer.GetAdorners(this.TracingLayerParent);

@@ -75,6 +75,7 @@ namespace SkeletalAge
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                         bf.Serialize(fs, Ceph);
                         fs.Close();
+                        this.FilePath = FilePath;
                         this.Close();
                     }
                     catch
