@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace SkeletalAge
@@ -51,6 +52,20 @@ namespace SkeletalAge
             BR = new LMPoint(380, 630);
             RecordName = null;
 
+        }
+    }
+    /// <summary>
+    /// Lets a record file name only the types that a record holds, so that opening a file
+    /// creates no other object.
+    /// </summary>
+    public class CephalogramBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = typeof(Cephalogram).Assembly.GetType(typeName);
+            if (t == typeof(Cephalogram) || t == typeof(Vertebra) || t == typeof(LMPoint))
+                return t;
+            throw new SerializationException("A record cannot hold " + typeName);
         }
     }
 }

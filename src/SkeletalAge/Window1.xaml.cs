@@ -182,6 +182,7 @@ namespace SkeletalAge
 
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bfm
                     = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bfm.Binder = new CephalogramBinder();
 
                 using (Stream SageStream
                     = new FileStream(RecordFilePath,

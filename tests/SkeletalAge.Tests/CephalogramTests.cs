@@ -1,4 +1,6 @@
+using System.Collections;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
@@ -25,7 +27,9 @@ namespace SkeletalAge.Tests
                 Cephalogram read;
                 using (Stream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
-                    read = (Cephalogram)new BinaryFormatter().Deserialize(fs);
+                    BinaryFormatter bfm = new BinaryFormatter();
+                    bfm.Binder = new CephalogramBinder();
+                    read = (Cephalogram)bfm.Deserialize(fs);
                 }
 
                 Assert.Equal("Jane Doe", read.RecordName);
@@ -37,6 +41,20 @@ namespace SkeletalAge.Tests
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RecordFileHoldingAnotherTypeIsRefused()
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(ms, new ArrayList { "not a record" });
+                ms.Position = 0;
+                BinaryFormatter bfm = new BinaryFormatter();
+                bfm.Binder = new CephalogramBinder();
+
+                Assert.Throws<SerializationException>(() => bfm.Deserialize(ms));
             }
         }
     }
