@@ -10,7 +10,7 @@ using System.Windows.Controls;namespace SkeletalAge
     public class OrientationMarkAdorner : Adorner
     {
         public LMPoint Origin;
-        public System.Windows.Media.Pen renderPen;	// The pen used to draw this adorner.
+        public System.Windows.Media.Pen renderPen;	// The pen that outlines the square.
 
         private bool _isTurnedOn = false;
         public bool IsTurnedOn
@@ -37,9 +37,9 @@ using System.Windows.Controls;namespace SkeletalAge
             LMPoint origin)
             : base(adornedElement)
         {
-            // IsTurnedOn is not set here, so renderPen stays null until it is set or the first
-            // render runs. A null pen draws the square without an outline.
             this.Origin = origin;
+            // Sets renderPen to the Navy pen so the first render already has an outline.
+            IsTurnedOn = false;
             
         }
         #endregion
@@ -60,11 +60,9 @@ using System.Windows.Controls;namespace SkeletalAge
             Point spoint1 = new Point(Origin.X + 10, Origin.Y);
             Point epoint1 = new Point(Origin.X + 10, Origin.Y + 20);
 
-            // This replaces renderPen, so later renders also outline the square with this pen
-            // until IsTurnedOn is set again.
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Navy), 0.4);
-            drawingContext.DrawLine(renderPen, spoint, epoint);
-            drawingContext.DrawLine(renderPen, spoint1, epoint1);
+            System.Windows.Media.Pen crossPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Navy), 0.4);
+            drawingContext.DrawLine(crossPen, spoint, epoint);
+            drawingContext.DrawLine(crossPen, spoint1, epoint1);
             #endregion
 
             this.ToolTip = Text;

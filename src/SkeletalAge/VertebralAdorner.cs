@@ -17,8 +17,8 @@ using System.Windows.Controls;namespace SkeletalAge
             {
                 return _isTurnedOn;
             }
-            // The pen chosen here outlines only the label box. OnRender replaces renderPen before
-            // drawing the lines.
+            // The pen chosen here outlines only the label box. OnRender draws the lines with a
+            // pen of its own.
             set
             {
                 _isTurnedOn = value;
@@ -33,13 +33,15 @@ using System.Windows.Controls;namespace SkeletalAge
             }
         }
         public string Text;
-        public System.Windows.Media.Pen renderPen;	// The pen used to draw this adorner.
+        public System.Windows.Media.Pen renderPen;	// The pen that outlines the label box.
         public Point Origin;
         #region Constructor
         public VertebralAdorner(UIElement adornedElement, Vertebra v)
             : base(adornedElement)
         {
             this.V = v;
+            // Sets renderPen to the HotPink pen so the first render already outlines the label box.
+            IsTurnedOn = false;
         }
         #endregion
 
@@ -91,8 +93,8 @@ using System.Windows.Controls;namespace SkeletalAge
             ocartHorizontalImpactLine.Y2 = V.LowLineDraw.End.Y;
             ocartHorizontalImpactLine.ArrowEnds = ArrowEnds.Both;
 
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
-            drawingContext.DrawGeometry(brushCircle, this.renderPen, 
+            System.Windows.Media.Pen linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawGeometry(brushCircle, linePen, 
                 ocartHorizontalImpactLine.ArrowGeometry);
             #endregion
 
@@ -101,8 +103,8 @@ using System.Windows.Controls;namespace SkeletalAge
             Point os = new Point(V.AS.X, V.AS.Y);
             Point oe = new Point(V.ASShadowOnLL.X, V.ASShadowOnLL.Y);
 
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
-            drawingContext.DrawLine(renderPen, os, oe);
+            linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(linePen, os, oe);
 
             #endregion
 
@@ -112,23 +114,23 @@ using System.Windows.Controls;namespace SkeletalAge
             oe = new Point(V.PSShadowOnLL.X,
                 V.PSShadowOnLL.Y);
 
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
-            drawingContext.DrawLine(renderPen, os, oe);
+            linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(linePen, os, oe);
             #endregion
 
             #region Draw H' Line: Vertebra Midline
             
             // Drawn without extension, from the point on PS's perpendicular to AM.
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Blue), 0.6);
+            linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Blue), 0.6);
 
-            drawingContext.DrawLine(renderPen, V.MidLineInternal.Start, 
+            drawingContext.DrawLine(linePen, V.MidLineInternal.Start, 
                 V.MidLineInternal.End);
             #endregion
 
             #region Draw AP distance
             // Reads the stored PM and AM, the same pair that AP measures.
-            this.renderPen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
-            drawingContext.DrawLine(renderPen, new Point(V.PM.X, V.PM.Y),
+            linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
+            drawingContext.DrawLine(linePen, new Point(V.PM.X, V.PM.Y),
                 new Point(V.AM.X, V.AM.Y));
             #endregion
 
