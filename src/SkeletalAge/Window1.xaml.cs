@@ -350,7 +350,7 @@ namespace SkeletalAge
 
         private void CalculateAndReport()
         {
-            if (Ceph.C3 != null && Ceph.C4 != null)
+            if (Ceph != null && Ceph.C3 != null && Ceph.C4 != null)
             {
                 double ahg = 6.2 * Ceph.C3.AHAPRatio;
                 double ahs = 5.9 * Ceph.C4.AHAPRatio;
@@ -553,6 +553,13 @@ namespace SkeletalAge
             {
                 CurrentV.IsTurnedOn = false;
                 CurrentV = null;
+                TracingLayer.Update();
+            }
+
+            if (CurrentOMA != null && CurrentOMA.IsTurnedOn)
+            {
+                CurrentOMA.IsTurnedOn = false;
+                CurrentOMA = null;
                 TracingLayer.Update();
             }
 
