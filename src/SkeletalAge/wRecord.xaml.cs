@@ -37,7 +37,7 @@ namespace SkeletalAge
             if (null != Ceph.RecordName)
             {
                 txtName.Text = Ceph.RecordName;
-                NewRecord = false; // If we are editing an existing record don't save it to new location
+                NewRecord = null == FilePath; // If we are editing an existing record don't save it to new location
             }
             else
             {
@@ -71,10 +71,10 @@ namespace SkeletalAge
                     }
                     try
                     {
-                        System.IO.Stream fs = File.Open(FilePath, FileMode.Create);
+                        MemoryStream ms = new MemoryStream();
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                        bf.Serialize(fs, Ceph);
-                        fs.Close();
+                        bf.Serialize(ms, Ceph);
+                        File.WriteAllBytes(FilePath, ms.ToArray());
                         this.FilePath = FilePath;
                         this.Close();
                     }
@@ -87,12 +87,20 @@ namespace SkeletalAge
             }
             else // simply update the values in the file
             {
-                // save the latest changes to the file and close the window
-                System.IO.Stream fs = File.Open(FilePath, FileMode.Create);
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf.Serialize(fs, Ceph);
-                fs.Close();
-                this.Close();
+                // save the latest changes to the file and close the window; the file is written
+                // only once the whole record is serialized
+                try
+                {
+                    MemoryStream ms = new MemoryStream();
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    bf.Serialize(ms, Ceph);
+                    File.WriteAllBytes(FilePath, ms.ToArray());
+                    this.Close();
+                }
+                catch
+                {
+                    MessageBox.Show("Error encountered while Saving the file", "Cannot Save The File");
+                }
             }
         }
     }
