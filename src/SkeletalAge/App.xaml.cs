@@ -1,5 +1,7 @@
 using System.Windows;
-using System.Windows.Navigation;namespace SkeletalAge
+using System.Windows.Navigation;
+
+namespace SkeletalAge
 {
     public partial class App : Application
     {

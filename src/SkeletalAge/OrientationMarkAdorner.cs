@@ -1,7 +1,9 @@
 using System.Windows.Documents;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Controls;namespace SkeletalAge
+using System.Windows.Controls;
+
+namespace SkeletalAge
 {
     /// <summary>
     /// A 20 by 20 square with a cross through its centre, placed with Origin as its top-left
@@ -68,4 +70,5 @@ using System.Windows.Controls;namespace SkeletalAge
             this.ToolTip = Text;
         }
         #endregion
-    }}
+    }
+}

@@ -1,5 +1,7 @@
 using System;
-using System.Windows;namespace SkeletalAge
+using System.Windows;
+
+namespace SkeletalAge
 {
     /// <summary>
     /// Holds the six landmark points of one vertebra. Shadows, heights, lines and ratios are
@@ -45,7 +47,8 @@ using System.Windows;namespace SkeletalAge
             {
                 _ps = value;
             }
-        }   private LMPoint _pi;
+        }
+        private LMPoint _pi;
         public LMPoint PI
         {
             get
@@ -177,7 +180,8 @@ using System.Windows;namespace SkeletalAge
                 LMPoint ret = new LMPoint(asShadow.X, asShadow.Y);
                 return ret;
             }
-        }public LMPoint PSShadowOnLL
+        }
+        public LMPoint PSShadowOnLL
         {
             get
             {

@@ -1,7 +1,9 @@
 using System.Windows.Documents;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Controls;namespace SkeletalAge
+using System.Windows.Controls;
+
+namespace SkeletalAge
 {
     /// <summary>
     /// Draws one vertebra's low line, height segments, midline and AP segment, plus a name label at
@@ -136,4 +138,5 @@ using System.Windows.Controls;namespace SkeletalAge
 
         }
         #endregion
-    }}
+    }
+}

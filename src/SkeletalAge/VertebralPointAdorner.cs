@@ -1,7 +1,9 @@
 using System.Windows.Documents;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Controls;namespace SkeletalAge
+using System.Windows.Controls;
+
+namespace SkeletalAge
 {
     /// <summary>
     /// Marks one landmark point with a small translucent circle.
@@ -58,4 +60,5 @@ using System.Windows.Controls;namespace SkeletalAge
             this.ToolTip = this.Text;
         }
         #endregion
-    }}
+    }
+}

@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;namespace SkeletalAge.Help
+using System.Windows.Documents;
+
+namespace SkeletalAge.Help
 {
     /// <summary>
     /// TestFlowDoc.xaml 的交互逻辑
