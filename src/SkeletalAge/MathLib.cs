@@ -43,7 +43,7 @@ namespace SkeletalAge
         public static GLine ParallelLineFrom2PointsAndPivot(
             Point start, Point end, Point pivot )
         {
-            //消去式
+            // Solved by elimination
             GLine ret = new GLine();
             double A, B, C, D;
             A = (end.Y - start.Y);
@@ -157,7 +157,7 @@ namespace SkeletalAge
         }
 
         /// <summary>
-        /// 返回两点间距离
+        /// Returns the distance between two points.
         /// </summary>
         /// <param name="point1"></param>
         /// <param name="point2"></param>
@@ -177,12 +177,12 @@ namespace SkeletalAge
             Point point)
         {
             //====================================================================================
-            // 点P0到一条线直的线L1:ax+by+c=0
-            // 的垂线L2为：
+            // The perpendicular L2 from the point P0
+            // to the straight line L1: ax+by+c=0 is:
             // d1=-b;
             // d2=a;
             // c1=b*x0-a*y0;
-            //交点为（X,Y)
+            // Their intersection is (X,Y)
             //X = (b * (b * x0 - a * y0) - a * c) / (a * a + b * b);
             //Y = (a * (-b * x0 + a * y0) - b * c) / (a * a + b * b);
             //====================================================================================

@@ -50,12 +50,12 @@ namespace SkeletalAge
         protected override void OnRender(DrawingContext drawingContext)
         {
             #region Orientation mark
-            //把方块本身绘制出来
+            // Draw the square itself
             SolidColorBrush sb = new SolidColorBrush(Colors.Pink);
             sb.Opacity = 0.1;
             drawingContext.DrawRectangle(sb, renderPen ,new Rect(Origin.X,Origin.Y,20,20));
 
-            //左点
+            // Left point
             Point spoint = new Point(Origin.X , Origin.Y+ 10);
             Point epoint = new Point(Origin.X + 20, Origin.Y+10);
 

@@ -60,7 +60,7 @@ namespace SkeletalAge
             SolidColorBrush brushText = new SolidColorBrush(Colors.Blue);
             brushCircle.Opacity = 0.8;
 
-            //【绘制名称文字】
+            // Draw the name text
             Point lowLineEnd =
                 V.LowLineDraw.End;
 

@@ -5,7 +5,7 @@ using System.Windows.Documents;
 namespace SkeletalAge.Help
 {
     /// <summary>
-    /// TestFlowDoc.xaml 的交互逻辑
+    /// Interaction logic for TestFlowDoc.xaml
     /// </summary>
     public partial class TestFlowDoc : Window
     {
