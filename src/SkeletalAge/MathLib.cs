@@ -164,8 +164,8 @@ namespace SkeletalAge
         /// <returns></returns>
         public static double GetDistance(Point point1, Point point2)
         {
-            double x = (double)(point2.X - point1.X);
-            double y = (double)(point2.Y - point1.Y);
+            double x = point2.X - point1.X;
+            double y = point2.Y - point1.Y;
 
             return Math.Sqrt(x * x + y * y);
         }
@@ -213,9 +213,7 @@ namespace SkeletalAge
                 X = -b / a * Y - c / a;
             }
 
-            Point ret = new Point(X, Y);
-
-            return ret;
+            return new Point(X, Y);
         }
     }
 }

@@ -142,15 +142,11 @@ namespace SkeletalAge
         }
         public static byte[] BitmapSourceToByteArray(BitmapSource bs)
         {
-            Byte[] data = null;
-
             MemoryStream ms = new MemoryStream();
 
             GetMemoryStream(bs, ms);
 
-            data = ms.ToArray();
-
-            return data;
+            return ms.ToArray();
         }
 
         private static void GetMemoryStream(BitmapSource bitmapSource, Stream stream)

@@ -177,8 +177,7 @@ namespace SkeletalAge
             {
                 Point asShadow =  MathLib.PointShadowOnLine(new Point(PI.X, PI.Y),new Point(AI.X, AI.Y),
                     new Point(AS.X, AS.Y));
-                LMPoint ret = new LMPoint(asShadow.X, asShadow.Y);
-                return ret;
+                return new LMPoint(asShadow.X, asShadow.Y);
             }
         }
         public LMPoint PSShadowOnLL
@@ -187,8 +186,7 @@ namespace SkeletalAge
             {
                 Point psShadow = MathLib.PointShadowOnLine(new Point(PI.X, PI.Y), new Point(AI.X, AI.Y),
                     new Point(PS.X, PS.Y));
-                LMPoint ret = new LMPoint(psShadow.X, psShadow.Y);
-                return ret;
+                return new LMPoint(psShadow.X, psShadow.Y);
             }
         }
 		private string _name;

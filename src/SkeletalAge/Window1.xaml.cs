@@ -220,7 +220,7 @@ namespace SkeletalAge
                 this.Ceph = new Cephalogram();
                 this.Ceph.OnScreen = false;
                 this.RecordFilePath = null;
-                ViewedPhoto.Source = new BitmapImage(new Uri(@dlg.FileName));
+                ViewedPhoto.Source = new BitmapImage(new Uri(dlg.FileName));
                 this.Ceph.CephImage = ImageBlob.BitmapSourceToByteArray((BitmapSource)ViewedPhoto.Source);
 
                 // Add Commands for Image Transformation
@@ -288,7 +288,7 @@ namespace SkeletalAge
                 this.TracingLayerParent = this.ViewedPhotoScrollBox;
             else
             {
-                ViewedPhoto.Source = (BitmapSource)ImageBlob.ByteArrayToImageSource(this.Ceph.CephImage);
+                ViewedPhoto.Source = ImageBlob.ByteArrayToImageSource(this.Ceph.CephImage);
                 this.TracingLayerParent = ViewedPhoto;
             }
             
