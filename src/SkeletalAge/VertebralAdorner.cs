@@ -85,19 +85,19 @@ namespace SkeletalAge
             #region Horizontal
             // This ArrowLine is never shown; it only supplies ArrowGeometry for the two-headed low
             // line.
-            ArrowLine ocartHorizontalImpactLine = new ArrowLine();
-            ocartHorizontalImpactLine.Stroke = System.Windows.Media.Brushes.Red;
-            ocartHorizontalImpactLine.StrokeThickness = 0.6;
+            ArrowLine lowLineArrow = new ArrowLine();
+            lowLineArrow.Stroke = System.Windows.Media.Brushes.Red;
+            lowLineArrow.StrokeThickness = 0.6;
 
-            ocartHorizontalImpactLine.X1 = V.LowLineDraw.Start.X;
-            ocartHorizontalImpactLine.Y1 = V.LowLineDraw.Start.Y;
-            ocartHorizontalImpactLine.X2 = V.LowLineDraw.End.X;
-            ocartHorizontalImpactLine.Y2 = V.LowLineDraw.End.Y;
-            ocartHorizontalImpactLine.ArrowEnds = ArrowEnds.Both;
+            lowLineArrow.X1 = V.LowLineDraw.Start.X;
+            lowLineArrow.Y1 = V.LowLineDraw.Start.Y;
+            lowLineArrow.X2 = V.LowLineDraw.End.X;
+            lowLineArrow.Y2 = V.LowLineDraw.End.Y;
+            lowLineArrow.ArrowEnds = ArrowEnds.Both;
 
             System.Windows.Media.Pen linePen = new System.Windows.Media.Pen(new SolidColorBrush(Colors.Red), 0.6);
             drawingContext.DrawGeometry(brushCircle, linePen, 
-                ocartHorizontalImpactLine.ArrowGeometry);
+                lowLineArrow.ArrowGeometry);
             #endregion
 
             #region Vertical short lines: AS to ISOLL
