@@ -352,11 +352,11 @@ namespace SkeletalAge
         {
             if (Ceph != null && Ceph.C3 != null && Ceph.C4 != null)
             {
-                double ahg = 6.2 * Ceph.C3.AHAPRatio;
-                double ahs = 5.9 * Ceph.C4.AHAPRatio;
-                double s = 4.74 * Ceph.C4.AHPHRatio;
-                double r = -0.2 + ahg + ahs + s;
-                StatusMessage.Content = "Skeletal Age = " + Math.Round(r, 1).ToString() + " Years";
+                double c3AHAPTerm = 6.2 * Ceph.C3.AHAPRatio;
+                double c4AHAPTerm = 5.9 * Ceph.C4.AHAPRatio;
+                double c4AHPHTerm = 4.74 * Ceph.C4.AHPHRatio;
+                double age = -0.2 + c3AHAPTerm + c4AHAPTerm + c4AHPHTerm;
+                StatusMessage.Content = "Skeletal Age = " + Math.Round(age, 1).ToString() + " Years";
             }
         }
 
